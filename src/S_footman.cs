@@ -146,11 +146,11 @@ public class S_footman : AbstractSoldier {
 			kunaiType = (int)t;
 			this.lifePoint--;
 			level.AddPoint (this.nbJump, pitch);
-			audio.pitch = 1;
-			audio.pitch = Mathf.Pow(2, kunaiType/12f);
-			audio.PlayOneShot(clip);
 			
 		}
+		audio.pitch = 1;
+		audio.pitch = Mathf.Pow(2, kunaiType/12f);
+		audio.PlayOneShot(clip);
 		
 		if (this.lifePoint <= 0) {
 			level.IncreaseDificulty();

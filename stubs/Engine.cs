@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop: not the engine. It keeps the live objects, copies
-// and destroys them, plays 0.02 s frames (Start, FixedUpdate, Update, coroutines, destruction),
+// and destroys them, plays 0.02 s frames (Start, FixedUpdate, clicks, Update, coroutines, destruction),
 // sends the engine's messages by name and delivers key presses and mouse clicks.
 using System;
 using System.Collections;
@@ -17,6 +17,7 @@ namespace UnityEngine
         static readonly List<Routine> routines = new List<Routine>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static double now;
+        static GameObject clicked;
 
         public static int frame { get; private set; }
 
@@ -185,6 +186,15 @@ namespace UnityEngine
                 Time.fixedTime += FrameTime;
                 scripts.ForEach(b => Send(b, "FixedUpdate"));
             }
+            // A click reaches the object's scripts only where its Collider2D or BoxCollider is enabled.
+            if (clicked != null && clicked.GetComponents<Behaviour>().Any(c => (c is Collider2D || c is BoxCollider) && c.enabled)) {
+                foreach (string message in new[] { "OnMouseDown", "OnMouseUp" }) {
+                    foreach (MonoBehaviour b in clicked.GetComponents<MonoBehaviour>()) {
+                        Send(b, message);
+                    }
+                }
+            }
+            clicked = null;
             scripts.ForEach(b => Send(b, "Update"));
             Resume(r => !r.endOfFrame && r.frame < frame && now >= r.until - 1e-6);
             Resume(r => r.endOfFrame);
@@ -205,21 +215,13 @@ namespace UnityEngine
             Frame();
         }
 
-        /// <summary>A mouse click on the first live object of that name, then one frame. It reaches
-        /// the object's scripts only where its Collider2D or BoxCollider is enabled. False when no
+        /// <summary>A mouse click on the first live object of that name, in one frame. False when no
         /// live object has that name.</summary>
         public static bool Click(string name)
         {
-            GameObject obj = GameObject.Find(name);
-            if (obj == null) {
+            clicked = GameObject.Find(name);
+            if (clicked == null) {
                 return false;
-            }
-            if (obj.GetComponents<Behaviour>().Any(c => (c is Collider2D || c is BoxCollider) && c.enabled)) {
-                foreach (string message in new[] { "OnMouseDown", "OnMouseUp" }) {
-                    foreach (MonoBehaviour b in obj.GetComponents<MonoBehaviour>()) {
-                        Send(b, message);
-                    }
-                }
             }
             Frame();
             return true;

@@ -53,7 +53,7 @@ public class StartTests
     public void StartClickCreatesTheLevelAndRemovesTheMenu()
     {
         Play.New();
-        Play.Do("click start");
+        Play.Do("click start", "wait 0.02");
         Assert.NotNull(Play.Get<LevelArcade>("level(Clone)"));
         Assert.Equal("cursor_default", Cursor.current.name);
         Assert.Null(GameObject.Find("gui_menu_start(Clone)"));
