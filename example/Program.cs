@@ -158,6 +158,8 @@ public static class Game
             } else if (!target.GetComponents<MonoBehaviour>().Select(b => Engine.Send(b, w[2], args)).ToList().Contains(true)) {
                 Console.WriteLine(w[1] + " has no method " + w[2]);
             } else {
+                // A toggle takes the value it hands on.
+                target.GetComponents<Toggle>().ToList().ForEach(t => t.isOn = args.Contains(true));
                 Engine.Frame();
             }
         } else {
