@@ -7,14 +7,19 @@ public class MenuTests
 {
     static LevelArcade Level() { return Play.Get<LevelArcade>("level(Clone)"); }
 
+    static void LoseThreeLives()
+    {
+        for (int life = 0; life < 3; life++) {
+            Level().LooseLife();
+        }
+    }
+
     /// <summary>From the start menu or a game-over menu: a new game that loses its three lives at
     /// once, then the 0.3 s before the level goes.</summary>
     static string LoseAGame(string button)
     {
         string shown = Play.Do("click " + button, "wait 0.02");
-        for (int life = 0; life < 3; life++) {
-            Level().LooseLife();
-        }
+        LoseThreeLives();
         return shown + Play.Do("wait 0.4");
     }
 
@@ -22,8 +27,7 @@ public class MenuTests
     public void TipsPauseTheGameUntilClosedUnlessNoTipsIsSet()
     {
         string prefs = Path.GetTempFileName();
-        Play.New(prefs);
-        Play.Do("click start", "wait 0.02");
+        Play.NewGame(prefs);
         Level().AddPoint(1, 1);
         Assert.Contains("gui_tips2(Clone)", Play.Do("wait 3"));
         Assert.Null(GameObject.Find("soldier_NORMAL(Clone)"));
@@ -33,8 +37,7 @@ public class MenuTests
         Assert.Equal(1, Time.timeScale);
         LoseAGame("start");
         Play.Do("send notips SetTips true");
-        Play.New(prefs);
-        Play.Do("click start", "wait 0.02");
+        Play.NewGame(prefs);
         Level().AddPoint(1, 1);
         for (int kill = 0; kill < 16; kill++) {
             Level().IncreaseDificulty();
@@ -46,14 +49,11 @@ public class MenuTests
     [Fact]
     public void GameOverClearsTheLevelAndCountsUpTheTotals()
     {
-        Play.New();
-        Play.Do("click start", "wait 0.02");
+        Play.NewGame();
         Level().IncreaseDificulty();
         Level().IncreaseDificulty();
         Level().addMissCount();
-        for (int life = 0; life < 3; life++) {
-            Level().LooseLife();
-        }
+        LoseThreeLives();
         string over = Play.Do("wait 0.02");
         Assert.Contains("sound: end", over);
         Assert.Contains("gui_menu_end(Clone)", over);
@@ -72,8 +72,7 @@ public class MenuTests
     public void HighScoreFollowsPlayAndShowsInTheNextRun()
     {
         string prefs = Path.GetTempFileName();
-        Play.New(prefs);
-        Play.Do("click start", "wait 0.02");
+        Play.NewGame(prefs);
         Level().AddPoint(1, 3);
         Assert.Contains("score \"SCORE: 3\"\nhighScore \"HIGHSCORE: 3\"", Play.Do("send gui_tips2(Clone) showTip"));
         LoseAGame("start");
@@ -98,11 +97,8 @@ public class MenuTests
     [Fact]
     public void GameOverWaitsForAnOpenTip()
     {
-        Play.New();
-        Play.Do("click start", "wait 0.02");
-        for (int life = 0; life < 3; life++) {
-            Level().LooseLife();
-        }
+        Play.NewGame();
+        LoseThreeLives();
         Level().showTip(2);
         Assert.DoesNotContain("gui_menu_end", Play.Do("wait 1"));
         Assert.Contains("gui_menu_end", Play.Do("send gui_tips2(Clone) showTip", "wait 0.02"));

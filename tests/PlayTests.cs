@@ -6,23 +6,16 @@ using Xunit;
 
 public class PlayTests
 {
+    // A game from Play.NewGame: its first soldier comes at about 2.06 s, lands from its first jump
+    // at 5.08 s, jumps again at 6.58 s and attacks at 7.58 s.
     const string Soldier = "soldier_NORMAL(Clone)";
-
-    /// <summary>A game started at 0.04 s; its first soldier comes at about 2.06 s, lands from its
-    /// first jump at 5.08 s, jumps again at 6.58 s and attacks at 7.58 s.</summary>
-    static LevelArcade NewGame()
-    {
-        Play.New();
-        Play.Do("click start", "wait 0.02");
-        return Play.Get<LevelArcade>("level(Clone)");
-    }
 
     static Component Kunai(string colour) { return Play.Get<AbstractNinjaButton>("gui_kunai_" + colour + "(Clone)"); }
 
     [Fact]
     public void SoldierComesJumpsTwiceAndAttacks()
     {
-        NewGame();
+        Play.NewGame();
         Play.Do("wait 2.1");
         GameObject soldier = GameObject.Find(Soldier);
         Assert.Contains(soldier.transform.position, soldier.GetComponent<S_footman>().spawnLocation);
@@ -37,7 +30,7 @@ public class PlayTests
     [Fact]
     public void HitKillsAndScoresAndAnEarlyClickIsAMiss()
     {
-        NewGame();
+        Play.NewGame();
         Play.Do("wait 2.1");
         string miss = Play.Do("click " + Soldier);
         Assert.Contains("sound: miss", miss);
@@ -56,7 +49,7 @@ public class PlayTests
     [Fact]
     public void ClicksCountOnlyOnALandedSoldierWithItsColour()
     {
-        LevelArcade level = NewGame();
+        LevelArcade level = Play.NewGame();
         Play.Do("wait 4.2");
         Assert.DoesNotContain("sound:", Play.Do("click " + Soldier));
         Play.Do("wait 1");
@@ -71,7 +64,7 @@ public class PlayTests
     [Fact]
     public void KeysAndButtonsChooseAnUnlockedKunai()
     {
-        LevelArcade level = NewGame();
+        LevelArcade level = Play.NewGame();
         Assert.DoesNotContain("sound:", Play.Do("key Alpha1"));
         for (int kill = 0; kill < 45; kill++) {
             level.IncreaseDificulty();
@@ -91,7 +84,7 @@ public class PlayTests
     [Fact]
     public void KillsSpeedUpSpawningAndUnlockStrongerSoldiers()
     {
-        LevelArcade level = NewGame();
+        LevelArcade level = Play.NewGame();
         for (int kill = 0; kill < 6; kill++) {
             level.IncreaseDificulty();
         }
@@ -119,7 +112,7 @@ public class PlayTests
     [Fact]
     public void SpeedStepsGrowAndUnlocksStopAtLvlMax()
     {
-        LevelArcade level = NewGame();
+        LevelArcade level = Play.NewGame();
         var speedUps = new List<int>();
         for (int kill = 1; kill <= 400; kill++) {
             float before = level.baseCooldown;
