@@ -64,18 +64,21 @@ public static class Game
         var start = new GameObject("gui_menu_start");
         start.AddComponent<S_menuStartScreen>().soundIntro = Clip("intro");
         start.AddComponent<AudioSource>();
-        Button(start, "start", level).AddComponent<BoxCollider>();
+        Child(start, "start", level).AddComponent<BoxCollider>();
         Keep(start);
 
         var end = new GameObject("gui_menu_end");
         S_menuGameOver over = end.AddComponent<S_menuGameOver>();
         end.AddComponent<AudioSource>();
         end.AddComponent<SpriteRenderer>();
-        over.GUIscore = Button(end, "GUIscore", null).AddComponent<Text>();
-        over.GUIkill = Button(end, "GUIkill", null).AddComponent<Text>();
-        Button(end, "replay", level).AddComponent<BoxCollider>();
-        Button(end, "notips", level).AddComponent<Toggle>();
-        Button(end, "noads", level).AddComponent<Toggle>().interactable = false;
+        over.GUIscore = Child(end, "GUIscore", null).AddComponent<Text>();
+        over.GUIkill = Child(end, "GUIkill", null).AddComponent<Text>();
+        Child(end, "replay", level).AddComponent<BoxCollider>();
+        foreach (string setting in new[] { "notips", "noads" }) {
+            GameObject toggle = Child(end, setting, level);
+            toggle.tag = setting;
+            toggle.AddComponent<Toggle>().interactable = setting == "notips";
+        }
         Keep(end);
 
         Kunai<S_NinjaButton1>("gui_kunai_jaune", "yellow");
@@ -107,9 +110,10 @@ public static class Game
         return Engine.Prefab(impact);
     }
 
-    static GameObject Button(GameObject menu, string name, GameObject level)
+    /// <summary>A child of the menu; with a level, a menu button that starts it.</summary>
+    static GameObject Child(GameObject menu, string name, GameObject level)
     {
-        var button = new GameObject(name) { tag = name.StartsWith("no") ? name : "Untagged" };
+        var button = new GameObject(name);
         button.transform.parent = menu.transform;
         if (level != null) {
             button.AddComponent<S_buttonMenu>().level = level;

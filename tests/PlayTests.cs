@@ -102,7 +102,7 @@ public class PlayTests
             level.spawnSoldier();
         }
         Play.Do("wait 0.02");
-        foreach (S_footman soldier in GameObject.FindGameObjectsWithTag("Untagged").Select(g => g.GetComponent<S_footman>()).Where(s => s != null)) {
+        foreach (S_footman soldier in level.GetComponentsInChildren<S_footman>()) {
             Assert.Equal(AbstractSoldier.soldiersLvl[soldier.lifePoint], soldier.GetComponent<SpriteRenderer>().color);
             lives.Add(soldier.lifePoint);
         }
