@@ -95,10 +95,6 @@ public class LevelArcade : AbstractLevel {
         // Example: a 2-life soldier hit with one jump left gives 2 − 1 + 1 = 2. A miss passes −3,
         // giving −3 − 1 + 1 = −3.
         int diffNbJump = (lp - nbJump) + 1; // +1 car le point de vie qui va partir est comptabilisé dans nbJump mais pas dans la difference et il manquerai donc un point
-		if (diffNbJump < 0){
-			missCount++;
-			highScore+= diffNbJump;
-		}
 		score += diffNbJump;
 		if (score > highScore){
 			highScore = score;

@@ -7,19 +7,12 @@ public class MenuTests
 {
     static LevelArcade Level() { return Play.Get<LevelArcade>("level(Clone)"); }
 
-    static void LoseThreeLives()
-    {
-        for (int life = 0; life < 3; life++) {
-            Level().LooseLife();
-        }
-    }
-
     /// <summary>From the start menu or a game-over menu: a new game that loses its three lives at
     /// once, then the 0.3 s before the level goes.</summary>
     static string LoseAGame(string button)
     {
         string shown = Play.Do("click " + button, "wait 0.02");
-        LoseThreeLives();
+        Play.LoseThreeLives();
         return shown + Play.Do("wait 0.4");
     }
 
@@ -53,7 +46,7 @@ public class MenuTests
         Level().IncreaseDificulty();
         Level().IncreaseDificulty();
         Level().addMissCount();
-        LoseThreeLives();
+        Play.LoseThreeLives();
         string over = Play.Do("wait 0.02");
         Assert.Contains("sound: end", over);
         Assert.Contains("gui_menu_end(Clone)", over);
@@ -78,6 +71,8 @@ public class MenuTests
         LoseAGame("start");
         Play.New(prefs);
         Assert.Contains("highScore \"HIGHSCORE: 3\"", Play.Do("click start", "wait 0.02"));
+        Level().AddPoint(1, (int)ACRADE_POINT.MISS);
+        Assert.Contains("score \"SCORE: -3\"\nhighScore \"HIGHSCORE: 3\"", Play.Do("wait 0.02"));
     }
 
     [Fact]
@@ -98,7 +93,7 @@ public class MenuTests
     public void GameOverWaitsForAnOpenTip()
     {
         Play.NewGame();
-        LoseThreeLives();
+        Play.LoseThreeLives();
         Level().showTip(2);
         Assert.DoesNotContain("gui_menu_end", Play.Do("wait 1"));
         Assert.Contains("gui_menu_end", Play.Do("send gui_tips2(Clone) showTip", "wait 0.02"));

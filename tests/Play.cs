@@ -25,6 +25,14 @@ public static class Play
         return Get<LevelArcade>("level(Clone)");
     }
 
+    /// <summary>The level loses its three lives at once.</summary>
+    public static void LoseThreeLives()
+    {
+        for (int life = 0; life < 3; life++) {
+            Get<LevelArcade>("level(Clone)").LooseLife();
+        }
+    }
+
     /// <summary>Runs the commands and returns what they printed.</summary>
     public static string Do(params string[] commands)
     {

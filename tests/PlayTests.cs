@@ -59,6 +59,9 @@ public class PlayTests
         Assert.Contains("score \"SCORE: -3\"", wrong);
         Assert.Contains("gui_miss(Clone)", wrong);
         Assert.Equal(0, GameObject.Find(Soldier).GetComponent<S_footman>().lifePoint);
+        Play.Do("send gui_tips2(Clone) showTip");
+        Play.LoseThreeLives();
+        Assert.Contains("GUIscore \"1\"\n  GUIkill \"1\"", Play.Do("wait 0.4"));
     }
 
     [Fact]
