@@ -49,9 +49,10 @@ public class S_footman : AbstractSoldier {
 			StartCoroutine(Jumping());
 			this.jump = false;
 		}
-		// With both jumps done, Attack is called directly while the animator is in "stop_1".
+		// With both jumps done, Attack is called directly while the animator is in "stop_1". Attack
+		// disables the collider, so it runs once even while the animator stays in "stop_1".
 		if (nbJump == 0){
-			if (animator.GetCurrentAnimatorStateInfo(0).IsName("stop_1")){
+			if (animator.GetCurrentAnimatorStateInfo(0).IsName("stop_1") && this.gameObject.collider2D.enabled){
 				Attack();
 			}
 		}

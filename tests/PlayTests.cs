@@ -18,6 +18,8 @@ public class PlayTests
         Play.NewGame();
         Play.Do("wait 2.1");
         GameObject soldier = GameObject.Find(Soldier);
+        // As in an animator's transition, the soldier stays in stop_1 while it attacks.
+        soldier.GetComponent<Animator>().states.Remove("attack");
         Assert.Contains(soldier.transform.position, soldier.GetComponent<S_footman>().spawnLocation);
         Assert.Contains("sound: jump", Play.Do("wait 2.2"));
         string attack = Play.Do("wait 3.5");
