@@ -110,8 +110,8 @@ public class S_footman : AbstractSoldier {
 	/// red.
 	/// </summary>
 	public override void addLife(int nb){
-		if (AbstractSoldier.soldiersLvl.Length < nb){
-			nb = AbstractSoldier.soldiersLvl.Length-1;
+		if (AbstractSoldier.soldiersLvl.Length <= this.lifePoint + nb){
+			nb = AbstractSoldier.soldiersLvl.Length-1 - this.lifePoint;
 		}
 		this.lifePoint += nb;
 		SpriteRenderer sprite = (SpriteRenderer)this.renderer;

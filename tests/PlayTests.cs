@@ -112,6 +112,9 @@ public class PlayTests
             lives.Add(soldier.lifePoint);
         }
         Assert.Equal(new[] { 1, 2 }, lives.OrderBy(l => l));
+        S_footman strongest = FactorySoldier.createSoldier(TYPE_NINJA.NORMAL).GetComponent<S_footman>();
+        strongest.addLife(AbstractSoldier.soldiersLvl.Length);
+        Assert.Equal(Color.magenta, strongest.GetComponent<SpriteRenderer>().color);
     }
 
     [Fact]
