@@ -86,7 +86,6 @@ public class S_footman : AbstractSoldier {
 		Vector3 pos = this.gameObject.transform.position;
 		Vector3 scale = this.gameObject.transform.localScale;
 		audio.PlayOneShot (jumpSound);
-		audio.PlayOneShot (jumpSound);
 		// Not clickable mid-jump. The collider comes back after landing.
 		this.gameObject.collider2D.enabled = false;
 		animator.SetTrigger ("jumpStart");
