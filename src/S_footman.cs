@@ -130,7 +130,7 @@ public class S_footman : AbstractSoldier {
 		AudioClip clip = getDeathSound ();
 		//Miss
 		if (this.nbJump == 2 || lifePoint != (int)t){
-			pitch = (int)ACRADE_POINT.MISS;
+			pitch = (int)ARCADE_POINT.MISS;
 			clip = getMissSound();
 			level.addMissCount();
 			GameObject guiMiss = (GameObject)Resources.Load ("Prefabs/gui_miss",typeof(GameObject));

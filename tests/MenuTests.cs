@@ -71,7 +71,7 @@ public class MenuTests
         LoseAGame("start");
         Play.New(prefs);
         Assert.Contains("highScore \"HIGHSCORE: 3\"", Play.Do("click start", "wait 0.02"));
-        Level().AddPoint(1, (int)ACRADE_POINT.MISS);
+        Level().AddPoint(1, (int)ARCADE_POINT.MISS);
         Assert.Contains("score \"SCORE: -3\"\nhighScore \"HIGHSCORE: 3\"", Play.Do("wait 0.02"));
     }
 

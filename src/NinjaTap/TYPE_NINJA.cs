@@ -12,7 +12,7 @@ namespace NinjaTap{
     /// <summary>
     /// MISS (−3) is passed as the score base of a miss.
     /// </summary>
-    public enum ACRADE_POINT : int {CRIT = 30, MISS = -3}
+    public enum ARCADE_POINT : int {CRIT = 30, MISS = -3}
 
     public enum TYPE_MENU : ushort {START, GAME_OVER}
 }
