@@ -125,12 +125,12 @@ public class S_footman : AbstractSoldier {
 		if (this.lifePoint < 0){
 			return;
 		}
-		int pitch = lifePoint;
+		int point = lifePoint;
 		int kunaiType = 1;
 		AudioClip clip = getDeathSound ();
 		//Miss
 		if (this.nbJump == 2 || lifePoint != (int)t){
-			pitch = (int)ARCADE_POINT.MISS;
+			point = (int)ARCADE_POINT.MISS;
 			clip = getMissSound();
 			level.addMissCount();
 			GameObject guiMiss = (GameObject)Resources.Load ("Prefabs/gui_miss",typeof(GameObject));
@@ -145,7 +145,7 @@ public class S_footman : AbstractSoldier {
 		if (this.nbJump < 2 && this.lifePoint > 0) {
 			kunaiType = (int)t;
 			this.lifePoint--;
-			level.AddPoint (this.nbJump, pitch);
+			level.AddPoint (this.nbJump, point);
 			
 		}
 		audio.pitch = 1;
