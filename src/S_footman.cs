@@ -126,7 +126,7 @@ public class S_footman : AbstractSoldier {
 			return;
 		}
 		int point = lifePoint;
-		int kunaiType = 1;
+		int kunaiType = (int)TYPE_LVL_CURSOR.DEFCOLOR;
 		AudioClip clip = getDeathSound ();
 		//Miss
 		if (this.nbJump == 2 || lifePoint != (int)t){

@@ -48,7 +48,7 @@ namespace NinjaTap
             // Choosing the active colour again returns to the default cursor.
             if (sc.curentColor == typeC){
                 sc.SetCustomCursor(defaultCursor, TYPE_LVL_CURSOR.DEFCOLOR);
-                level.playSound(1, wSound);
+                level.playSound((int)TYPE_LVL_CURSOR.DEFCOLOR, wSound);
             }else{
                 sc.SetCustomCursor(this.cursor, this.typeC);
                 // The tone follows the enum value: YELLOW 2, RED 3, GREEN 4.
