@@ -148,7 +148,6 @@ public class S_footman : AbstractSoldier {
 			level.AddPoint (this.nbJump, point);
 			
 		}
-		audio.pitch = 1;
 		audio.pitch = Mathf.Pow(2, kunaiType/12f);
 		audio.PlayOneShot(clip);
 		

@@ -41,7 +41,6 @@ namespace NinjaTap{
 
         //Joue le son dans la bonne tonalité
         public void playSound(int tone, AudioClip clip){
-            audio.pitch = 1;
             // Pitch doubles every 12 tones, so tone 1 gives about 1.059 and tone 12 gives 2.
             audio.pitch = Mathf.Pow(2, tone/12f);
             audio.PlayOneShot (clip);
