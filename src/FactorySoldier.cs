@@ -40,7 +40,6 @@ public class FactorySoldier : MonoBehaviour {
         if (limit > nbType){
             limit = nbType;
         }
-        int i = Random.Range (0, limit);
-        return (TYPE_NINJA)i;
+        return (TYPE_NINJA)Random.Range (0, limit);
     }
 }
