@@ -23,7 +23,7 @@ public class S_menuGameOver : AbstractMenu {
             noads.GetComponent<Toggle>().isOn = menu.NoAds;
         }
 		GameObject notips = GameObject.FindGameObjectWithTag("notips");
-       	notips.GetComponent<Toggle>().isOn = PlayerPrefs.GetInt("notips", 0) == 0 ? false : true;    
+       	notips.GetComponent<Toggle>().isOn = PlayerPrefs.GetInt("notips", 0) != 0;    
     }
 
 	void Update(){
