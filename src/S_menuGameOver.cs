@@ -54,12 +54,12 @@ public class S_menuGameOver : AbstractMenu {
         StartCoroutine (PrintScore(killCount, missCount, sound));
 	}
 
-	private IEnumerator UpdateKill(int count, char var){
+	private IEnumerator UpdateKill(int count, char counter){
 		int init = 0;
 		// Counts from 0 to count, at most one step per frame, since the wait is shorter than a
 		// frame.
 		while (init <= count) {
-			if (var == 'k'){
+			if (counter == 'k'){
 				k = init;
 			}else {
 				s = init;
