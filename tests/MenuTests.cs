@@ -5,8 +5,6 @@ using Xunit;
 
 public class MenuTests
 {
-    static LevelArcade Level() { return Play.Get<LevelArcade>("level(Clone)"); }
-
     /// <summary>From the start menu or a game-over menu: a new game that loses its three lives at
     /// once, then the 0.3 s before the level goes.</summary>
     static string LoseAGame(string button)
@@ -21,19 +19,19 @@ public class MenuTests
     {
         string prefs = Path.GetTempFileName();
         Play.NewGame(prefs);
-        Level().AddPoint(1, 1);
+        Play.Level().AddPoint(1, 1);
         Assert.Contains("gui_tips2(Clone)", Play.Do("wait 3"));
         Assert.Null(GameObject.Find("soldier_NORMAL(Clone)"));
         Play.Do("send gui_tips2(Clone) showTip", "wait 2.1");
         Assert.NotNull(GameObject.Find("soldier_NORMAL(Clone)"));
-        Level().AddPoint(1, 1);
+        Play.Level().AddPoint(1, 1);
         Assert.Equal(1, Time.timeScale);
         LoseAGame("start");
         Play.Do("send notips SetTips true");
         Play.NewGame(prefs);
-        Level().AddPoint(1, 1);
+        Play.Level().AddPoint(1, 1);
         for (int kill = 0; kill < 16; kill++) {
-            Level().IncreaseDificulty();
+            Play.Level().IncreaseDificulty();
         }
         Assert.DoesNotContain("gui_tips", Play.Do("wait 0.02"));
         Assert.Equal(1, Time.timeScale);
@@ -43,9 +41,9 @@ public class MenuTests
     public void GameOverClearsTheLevelAndCountsUpTheTotals()
     {
         Play.NewGame();
-        Level().IncreaseDificulty();
-        Level().IncreaseDificulty();
-        Level().addMissCount();
+        Play.Level().IncreaseDificulty();
+        Play.Level().IncreaseDificulty();
+        Play.Level().addMissCount();
         Play.LoseThreeLives();
         string over = Play.Do("wait 0.02");
         Assert.Contains("sound: end", over);
@@ -58,7 +56,7 @@ public class MenuTests
         Assert.Contains("GUIscore \"2\"\n  GUIkill \"1\"\n  replay\n  notips off\n  noads off locked", cleared);
         LoseAGame("replay");
         Assert.Contains("gui_menu_end(Clone)\n  GUIscore\n  GUIkill\n", Play.Do("send gui_menu_end(Clone) resetMenuGameOver", "click replay"));
-        Assert.Null(Level());
+        Assert.Null(Play.Level());
     }
 
     [Fact]
@@ -66,12 +64,12 @@ public class MenuTests
     {
         string prefs = Path.GetTempFileName();
         Play.NewGame(prefs);
-        Level().AddPoint(1, 3);
+        Play.Level().AddPoint(1, 3);
         Assert.Contains("score \"SCORE: 3\"\nhighScore \"HIGHSCORE: 3\"", Play.Do("send gui_tips2(Clone) showTip"));
         LoseAGame("start");
         Play.New(prefs);
         Assert.Contains("highScore \"HIGHSCORE: 3\"", Play.Do("click start", "wait 0.02"));
-        Level().AddPoint(1, (int)ARCADE_POINT.MISS);
+        Play.Level().AddPoint(1, (int)ARCADE_POINT.MISS);
         Assert.Contains("score \"SCORE: -3\"\nhighScore \"HIGHSCORE: 3\"", Play.Do("wait 0.02"));
     }
 
@@ -94,7 +92,7 @@ public class MenuTests
     {
         Play.NewGame();
         Play.LoseThreeLives();
-        Level().showTip(2);
+        Play.Level().showTip(2);
         Assert.DoesNotContain("gui_menu_end", Play.Do("wait 1"));
         Assert.Contains("gui_menu_end", Play.Do("send gui_tips2(Clone) showTip", "wait 0.02"));
     }

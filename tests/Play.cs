@@ -22,14 +22,17 @@ public static class Play
     {
         New(prefsFile);
         Do("click start", "wait 0.02");
-        return Get<LevelArcade>("level(Clone)");
+        return Level();
     }
+
+    /// <summary>The running level, or null.</summary>
+    public static LevelArcade Level() { return Get<LevelArcade>("level(Clone)"); }
 
     /// <summary>The level loses its three lives at once.</summary>
     public static void LoseThreeLives()
     {
         for (int life = 0; life < 3; life++) {
-            Get<LevelArcade>("level(Clone)").LooseLife();
+            Level().LooseLife();
         }
     }
 
