@@ -23,7 +23,7 @@ public class StartTests
     {
         Play.New();
         Play.Do("click start", "wait 0.02");
-        Assert.NotNull(Play.Get<LevelArcade>("level(Clone)"));
+        Assert.NotNull(Play.Level());
         Assert.Equal("cursor_default", Cursor.current.name);
         Assert.Null(GameObject.Find("gui_menu_start(Clone)"));
         Assert.Equal(1, Time.timeScale);
